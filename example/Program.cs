@@ -111,7 +111,9 @@ public static class Program
         controller.height = 2;
         controller.center = new Vector3(0, 1, 0);
         player.AddComponent<Rigidbody>();
-        player.AddComponent<Animator>();
+        var animator = player.AddComponent<Animator>();
+        animator.entryState = "run";
+        animator.clipLength = 1;
         var movement = player.AddComponent<CharacterMovement>();
         movement.speedOfDodge = 10;
         movement.XValue = XValue;

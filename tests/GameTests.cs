@@ -84,4 +84,71 @@ public class GameTests
         Frames(50);
         Assert.Equal(coin.GetComponent<CoinScript>().speed, coin.transform.rotation.eulerAngles.y, 3);
     }
+
+    static CharacterMovement Run()
+    {
+        Frames(1, KeyCode.Space);
+        return GameObject.FindWithTag("Player").GetComponent<CharacterMovement>();
+    }
+
+    [Fact]
+    public void LanesEaseToTheSidesAndStopAtTheEdges()
+    {
+        var player = Run();
+        Frames(60, KeyCode.A);
+        Assert.Equal(-Program.XValue, player.transform.position.x, 2);
+        Frames(1, KeyCode.LeftArrow);
+        Assert.Equal(SIDE.Left, player.player_side);
+        Assert.True(player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Dodge_left"));
+        Frames(60, KeyCode.D);
+        Frames(60, KeyCode.RightArrow);
+        Assert.Equal(SIDE.Right, player.player_side);
+        Assert.Equal(Program.XValue, player.transform.position.x, 2);
+    }
+
+    [Fact]
+    public void JumpRaisesTheColliderUntilTheLanding()
+    {
+        var player = Run();
+        var controller = player.GetComponent<CharacterController>();
+        Frames(26, KeyCode.W);
+        Assert.InRange(player.transform.position.y, 1.7f, 1.9f);
+        Assert.Equal(1.5f, controller.center.y);
+        Frames(26);
+        Assert.Equal(0f, player.transform.position.y);
+        Assert.Equal(1f, controller.center.y);
+    }
+
+    [Fact]
+    public void NoJumpStartsMidAir()
+    {
+        var player = Run();
+        Frames(20, KeyCode.W);
+        Frames(32, KeyCode.UpArrow);
+        Assert.Equal(0f, player.transform.position.y);
+    }
+
+    [Fact]
+    public void SuperJumpGoesHigher()
+    {
+        var player = Run();
+        player.jump_higher = true;
+        Frames(38, KeyCode.UpArrow);
+        Assert.InRange(player.transform.position.y, 3.5f, 4.5f);
+    }
+
+    [Fact]
+    public void RollHalvesTheColliderAndCutsAJumpShort()
+    {
+        var controller = Run().GetComponent<CharacterController>();
+        Frames(1, KeyCode.S);
+        Assert.Equal(1f, controller.height);
+        Assert.Equal(0.5f, controller.center.y);
+        Frames(50);
+        Assert.Equal(2f, controller.height);
+        Assert.Equal(1f, controller.center.y);
+        Frames(10, KeyCode.W);
+        Frames(15, KeyCode.DownArrow);
+        Assert.Equal(0f, controller.transform.position.y);
+    }
 }
