@@ -1,7 +1,5 @@
 // The host's part and no more: builds the menu and game scenes in code, with blank placeholders
-// for art, reads typed keys and runs the frames of the stand-in engine in stubs/.
-// A line names the keys pressed on one frame (KeyCode names), optionally followed by a number of
-// frames to run; `Play` clicks the menu's Play button. Each line prints one status line.
+// for art, reads typed keys and runs the frames of the stand-in engine in stubs/ (see README.md).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -37,12 +35,17 @@ public static class Program
             {
                 GameObject.Find("Play")?.GetComponent<SceneSelect>().loadSceneNext();
             }
-            var keys = words.Select(Enum.Parse<KeyCode>).ToArray();
-            for (var i = 0; i < frames; i++)
-            {
-                Engine.Frame(i == 0 ? keys : new KeyCode[0]);
-            }
+            Frames(frames, words.Select(Enum.Parse<KeyCode>).ToArray());
             Console.WriteLine(Status());
+        }
+    }
+
+    /// <summary>Runs count frames, the keys pressed on the first.</summary>
+    public static void Frames(int count, params KeyCode[] keys)
+    {
+        for (var i = 0; i < count; i++)
+        {
+            Engine.Frame(i == 0 ? keys : new KeyCode[0]);
         }
     }
 
@@ -94,6 +97,7 @@ public static class Program
         Player(false);
         var destroyer = new GameObject("destroyer");
         destroyer.transform.position = new Vector3(0, 0, -10);
+        destroyer.AddComponent<Collider>().size = new Vector3(20, 20, 2);
         destroyer.AddComponent<destroyerscript>();
     }
 
@@ -126,7 +130,9 @@ public static class Program
         var lane = x < 0 ? "-left" : x > 0 ? "-right" : "-mid";
         var set = new GameObject(what + lane, true) { tag = "Set" };
         set.AddComponent<Rigidbody>();
-        set.AddComponent<Collider>();
+        var box = set.AddComponent<Collider>();
+        box.center = new Vector3(x, y, 0);
+        box.size = new Vector3(1, height, 1);
         var move = set.AddComponent<MoveScript>();
         move.IsMoving = moving;
         move.IsCoin = coin;

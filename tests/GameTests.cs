@@ -1,7 +1,10 @@
 using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Program;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -13,7 +16,7 @@ public class GameTests
     public GameTests()
     {
         SceneManager.scenesInBuild.Clear();
-        SceneManager.scenesInBuild.AddRange(new Action[] { Program.Menu, Program.Game });
+        SceneManager.scenesInBuild.AddRange(new Action[] { Menu, Game });
         SceneManager.LoadScene(0);
         Engine.Frame();
         GameObject.Find("Play").GetComponent<SceneSelect>().loadSceneNext();
@@ -21,13 +24,13 @@ public class GameTests
         manager = GameObject.Find("GameManager").GetComponent<GameManager>();
     }
 
-    static void Frames(int count, params KeyCode[] keys)
+    // Spawns the named set as GameManager does.
+    GameObject Spawn(GameObject set) => UnityEngine.Object.Instantiate(set, manager.spawnPoint.transform.position, Quaternion.identity);
+
+    static CharacterMovement Run()
     {
-        Engine.Frame(keys);
-        for (var i = 1; i < count; i++)
-        {
-            Engine.Frame();
-        }
+        Frames(1, KeyCode.Space);
+        return GameObject.FindWithTag("Player").GetComponent<CharacterMovement>();
     }
 
     [Fact]
@@ -61,7 +64,7 @@ public class GameTests
     [Fact]
     public void SetsSpawnEverySpawnTimeAndMoveTowardThePlayer()
     {
-        Frames(1, KeyCode.Space);
+        Run();
         Frames(240);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Set"));
         Frames(15);
@@ -70,8 +73,8 @@ public class GameTests
         Assert.True(z < 30 && z > 29, $"spawned at {z}");
         Frames(10);
         Assert.True(set.transform.position.z < z);
-        var block = UnityEngine.Object.Instantiate(manager.set1, manager.spawnPoint.transform.position, Quaternion.identity);
-        var mover = UnityEngine.Object.Instantiate(manager.set4, manager.spawnPoint.transform.position, Quaternion.identity);
+        var block = Spawn(manager.set1);
+        var mover = Spawn(manager.set4);
         Frames(20);
         Assert.True(mover.transform.position.z < block.transform.position.z);
     }
@@ -79,16 +82,10 @@ public class GameTests
     [Fact]
     public void CoinsSpinAboutTheVerticalAxis()
     {
-        Frames(1, KeyCode.Space);
-        var coin = UnityEngine.Object.Instantiate(manager.set6, manager.spawnPoint.transform.position, Quaternion.identity);
+        Run();
+        var coin = Spawn(manager.set6);
         Frames(50);
         Assert.Equal(coin.GetComponent<CoinScript>().speed, coin.transform.rotation.eulerAngles.y, 3);
-    }
-
-    static CharacterMovement Run()
-    {
-        Frames(1, KeyCode.Space);
-        return GameObject.FindWithTag("Player").GetComponent<CharacterMovement>();
     }
 
     [Fact]
@@ -96,14 +93,14 @@ public class GameTests
     {
         var player = Run();
         Frames(60, KeyCode.A);
-        Assert.Equal(-Program.XValue, player.transform.position.x, 2);
+        Assert.Equal(-XValue, player.transform.position.x, 2);
         Frames(1, KeyCode.LeftArrow);
         Assert.Equal(SIDE.Left, player.player_side);
         Assert.True(player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Dodge_left"));
         Frames(60, KeyCode.D);
         Frames(60, KeyCode.RightArrow);
         Assert.Equal(SIDE.Right, player.player_side);
-        Assert.Equal(Program.XValue, player.transform.position.x, 2);
+        Assert.Equal(XValue, player.transform.position.x, 2);
     }
 
     [Fact]
@@ -150,5 +147,92 @@ public class GameTests
         Frames(10, KeyCode.W);
         Frames(15, KeyCode.DownArrow);
         Assert.Equal(0f, controller.transform.position.y);
+    }
+
+    [Fact]
+    public void ACoinInThePlayersLaneIsCollected()
+    {
+        Run();
+        var coin = Spawn(manager.set6);
+        var other = Spawn(manager.set5);
+        Frames(90);
+        Assert.Equal("Coins: 1\nHighScore: 0", manager.coinInfo.text);
+        Assert.Equal(new[] { other }, GameObject.FindGameObjectsWithTag("Set"));
+    }
+
+    [Fact]
+    public void ASpringGivesASuperJumpUntilBoostTimeAlsoAfterACrash()
+    {
+        var player = Run();
+        Spawn(manager.spring);
+        Frames(90);
+        Assert.Equal("SUPER JUMP!!!", manager.jumpInfo.text);
+        Spawn(manager.set1);
+        Frames(520);
+        Assert.True(player.killed);
+        Assert.Equal("", manager.jumpInfo.text);
+    }
+
+    [Fact]
+    public void ACrashStopsTheRun()
+    {
+        var player = Run();
+        var block = Spawn(manager.set1);
+        var mover = Spawn(manager.set4);
+        Frames(64);
+        Assert.True(player.killed);
+        Assert.True(player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Falling"));
+        Assert.Equal("Press |Space|", manager.resetInfo.text);
+        Assert.Equal(0f, manager.MoveSpeed);
+        var blockZ = block.transform.position.z;
+        var moverZ = mover.transform.position.z;
+        Frames(1, KeyCode.A);
+        Assert.Equal(blockZ, block.transform.position.z);
+        Assert.True(mover.transform.position.z < moverZ);
+        Assert.Equal(SIDE.Mid, player.player_side);
+    }
+
+    [Fact]
+    public void JumpingRollingOrChangingLaneAvoidsTheCrash()
+    {
+        var player = Run();
+        Spawn(manager.set1);
+        Frames(75);
+        Frames(30, KeyCode.W);
+        Spawn(manager.set3);
+        Frames(60);
+        Frames(40, KeyCode.S);
+        Spawn(manager.set4);
+        Frames(100, KeyCode.A);
+        Assert.False(player.killed);
+    }
+
+    [Fact]
+    public void HighScoreCountsOnceWhenSeveralObstaclesHit()
+    {
+        var log = new StringWriter();
+        Console.SetOut(log);
+        Run();
+        Spawn(manager.set6);
+        Frames(50);
+        Spawn(manager.set1);
+        Frames(50);
+        Spawn(manager.set4);
+        Frames(200);
+        Assert.Single(Regex.Matches(log.ToString(), "killed"));
+        Frames(1, KeyCode.Space);
+        Assert.Equal("Coins: 0\nHighScore: 1", manager.coinInfo.text);
+    }
+
+    [Fact]
+    public void TheDestroyerRemovesSetsThatPassed()
+    {
+        Run();
+        var set = Spawn(manager.set0);
+        Frames(90);
+        Assert.True(set.transform.position.z < 0);
+        Assert.Contains(set, GameObject.FindGameObjectsWithTag("Set"));
+        Frames(20);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Set"));
     }
 }
