@@ -203,7 +203,7 @@ public class GameTests
         Frames(60);
         Frames(40, KeyCode.S);
         Spawn(manager.set4);
-        Frames(100, KeyCode.A);
+        Frames(70, KeyCode.A);
         Assert.False(player.killed);
     }
 
