@@ -153,7 +153,7 @@ public class GameTests
     public void ACoinInThePlayersLaneIsCollected()
     {
         Run();
-        var coin = Spawn(manager.set6);
+        Spawn(manager.set6);
         var other = Spawn(manager.set5);
         Frames(90);
         Assert.Equal("Coins: 1\nHighScore: 0", manager.coinInfo.text);
