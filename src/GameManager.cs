@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour
             if (counterTime >spawnTime)
             {
                 // The int overload excludes the upper bound, so indices 0 to 8 all fit the array.
-                int index = Random.Range(0, 9);
+                int index = Random.Range(0, sets.Length);
                 Instantiate(sets[index], spawnPoint.transform.position, sets[index].transform.rotation);
                 counterTime = 0f;
             }
