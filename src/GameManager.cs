@@ -81,10 +81,9 @@ public class GameManager : MonoBehaviour
     {
         // Restart clears every spawned set and swaps the player for a fresh instance at the
         // origin.
-        GameObject[] todelete = GameObject.FindGameObjectsWithTag("Set");
-        foreach (GameObject x in todelete)
+        foreach (GameObject set in GameObject.FindGameObjectsWithTag("Set"))
         {
-            Destroy(x);
+            Destroy(set);
         }
         Destroy(GameObject.FindGameObjectWithTag("Player"));
         Instantiate(Player, Vector3.zero, Quaternion.identity);
