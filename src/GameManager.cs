@@ -49,8 +49,8 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The timer runs even while stopped, but stop_all zeroes it so the first spawn after
-        // restart waits a full spawnTime.
+        // The timer runs even while stopped: stop_all zeroes it, but a restart after a longer wait
+        // than spawnTime spawns a set at once.
         counterTime += Time.deltaTime;
         if (Input.GetKeyDown(KeyCode.Space) && stopped)
         {
