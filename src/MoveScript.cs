@@ -35,7 +35,7 @@ public class MoveScript : MonoBehaviour
         rb.AddForce(0, 0, -speed * Time.deltaTime);
     }
 
-    // Update is called once per frame
+    // FixedUpdate is called once per physics step
     void FixedUpdate()
     {
         if(IsMoving)
